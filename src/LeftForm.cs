@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace xiaoshuoHelp
 {
@@ -184,7 +184,7 @@ namespace xiaoshuoHelp
             this.ClientSize = new System.Drawing.Size(224, 724);
             this.Controls.Add(this.tableLayoutPanel1);
             this.Name = "LeftForm";
-            this.ShowHint = WinFormsUI.Docking.DockState.DockLeft;
+            this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.DockLeft;
             this.ShowInTaskbar = false;
             this.TabText = "大纲";
             this.Text = "大纲";
@@ -760,7 +760,9 @@ namespace xiaoshuoHelp
         /// <param name="e"></param>
         private void jiediandel_Click(object sender, EventArgs e)
         {
-            // Unlike the add buttons, this switch has no guard for a missing selection.
+            // Nothing is deleted while no node is selected.
+            if (treeView1.SelectedNode == null)
+                return;
             switch (treeView1.SelectedNode.Tag.ToString())
             {
                 case "top":
@@ -932,6 +934,8 @@ namespace xiaoshuoHelp
         /// </summary>
         private void treeView1_DoubleClick(object sender, EventArgs e)
         {
+            if (treeView1.SelectedNode == null)
+                return;
             switch (treeView1.SelectedNode.Tag.ToString())
             {
                 case "top":

@@ -141,6 +141,7 @@ namespace xiaoshuoHelp
             this.treeViewjq.TabIndex = 2;
             this.treeViewjq.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.treeViewjq_AfterLabelEdit);
             this.treeViewjq.DoubleClick += new System.EventHandler(this.treeViewjq_DoubleClick);
+            this.treeViewjq.MouseDown += new System.Windows.Forms.MouseEventHandler(this.treeViewjq_MouseDown);
             // 
             // jiqiaoForm
             // 
@@ -150,7 +151,7 @@ namespace xiaoshuoHelp
             this.Controls.Add(this.treeViewjq);
             this.Controls.Add(this.toolStrip1);
             this.Name = "jiqiaoForm";
-            this.ShowHint = WinFormsUI.Docking.DockState.DockRight;
+            this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.DockRight;
             this.ShowInTaskbar = false;
             this.TabText = "写作技巧";
             this.Text = "写作技巧";

@@ -4,11 +4,11 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
-using WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace xiaoshuoHelp
 {
-	public partial class jiqiaoForm : WinFormsUI.Docking.DockContent
+	public partial class jiqiaoForm : WeifenLuo.WinFormsUI.Docking.DockContent
 	{
 		/// <summary>
 		/// Set back to false on close so that a shortcut can open the panel again without making a

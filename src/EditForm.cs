@@ -57,6 +57,8 @@ namespace xiaoshuoHelp
             fileName = Application.StartupPath + "\\" + folder + "\\" + book + "\\" + file + ".data";
             if (File.Exists(fileName))
                 textBox1.Text = File.ReadAllText(fileName);
+            // 光标放在开头：Mono 否则在获得焦点时全选，第一次按键就会替换全文
+            textBox1.Select(0, 0);
             // 每次修改立即写入文件，被隐藏的窗口不会再写
             textBox1.TextChanged += new System.EventHandler(this.textBox1_TextChanged);
         }

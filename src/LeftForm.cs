@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -805,7 +806,7 @@ namespace xiaoshuoHelp
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(filename);
             XmlNode xmlNode = xmlDoc.SelectSingleNode("book");
-            foreach (XmlNode xmlChildNode in xmlNode.ChildNodes)
+            foreach (XmlNode xmlChildNode in xmlNode.ChildNodes.Cast<XmlNode>().ToArray())
             {
                 if (xmlChildNode.Attributes["key"].Value == str)
                 {
@@ -843,7 +844,7 @@ namespace xiaoshuoHelp
             XmlNodeList xmlNodeList1 = xmlDoc.SelectNodes("Book");
             foreach (XmlNode xmlChildNode in xmlNodeList1)
             {
-                foreach (XmlNode xmlChildNode1 in xmlChildNode.ChildNodes)
+                foreach (XmlNode xmlChildNode1 in xmlChildNode.ChildNodes.Cast<XmlNode>().ToArray())
                 {
                     if (xmlChildNode1.Attributes["Name"].Value == str)
                     {
@@ -887,7 +888,7 @@ namespace xiaoshuoHelp
             XmlNodeList xmlNodeList1 = xmlDoc.SelectNodes("Book/Contents");
             foreach (XmlNode xmlChildNode in xmlNodeList1)
             {
-                foreach (XmlNode xmlChildNode1 in xmlChildNode.ChildNodes)
+                foreach (XmlNode xmlChildNode1 in xmlChildNode.ChildNodes.Cast<XmlNode>().ToArray())
                 {
                     // Sections are matched by display Name in every volume of the work, so every
                     // section sharing that name is affected.

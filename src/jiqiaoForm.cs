@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using WeifenLuo.WinFormsUI.Docking;
@@ -549,9 +550,9 @@ namespace xiaoshuoHelp
 			doc.XmlResolver = null;
 			doc.Load(listpath);
 			XmlNode writerstore = doc.SelectSingleNode("book");
-			// Removing a child while enumerating ChildNodes can end the loop early, so a later
-			// duplicate key may survive.
-			foreach (XmlNode cNode0 in writerstore.ChildNodes)
+			// The loop walks a copy of ChildNodes, so removing a child does not end it early and
+			// every duplicate key is removed.
+			foreach (XmlNode cNode0 in writerstore.ChildNodes.Cast<XmlNode>().ToArray())
 			{
 				if (cNode0.Attributes["key"].Value == str)
 				{
@@ -586,7 +587,7 @@ namespace xiaoshuoHelp
 
 			foreach(XmlNode node1 in doc.SelectNodes("Book"))
 			{
-				foreach (XmlNode cNode0 in node1.ChildNodes)
+				foreach (XmlNode cNode0 in node1.ChildNodes.Cast<XmlNode>().ToArray())
 				{
 					// Sections are matched by Name, so every section with that name is removed
 					// along with its entries' files.
@@ -629,7 +630,7 @@ namespace xiaoshuoHelp
 			doc.Load(listpath);		
 			foreach(XmlNode node1 in doc.SelectNodes("Book/Contents"))
 			{					
-				foreach (XmlNode cNode0 in node1.ChildNodes)
+				foreach (XmlNode cNode0 in node1.ChildNodes.Cast<XmlNode>().ToArray())
 				{
 					if (cNode0.Attributes["Name"].Value == str)
 					{

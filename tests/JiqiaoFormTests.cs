@@ -77,6 +77,7 @@ namespace xiaoshuoHelp.Tests
                 Answer(DialogResult.OK, () => Press(Jiqiao, "jiediandel"));
                 Assert.Empty(Editors);
                 Assert.False(Exists("otheritem", "新杂项0", "10.data"));
+                DeleteDuplicates(Jiqiao, "newjie", "新项名10", "新项名11", new[] { "otheritem", "新杂项0", "index.xml" }, "新杂项0", "新小项0");
                 Select(Jiqiao, "新杂项0", "新小项0");
                 Press(Jiqiao, "newjie");
                 Select(Jiqiao, "新杂项0", "新小项0");
@@ -84,10 +85,12 @@ namespace xiaoshuoHelp.Tests
                 Assert.Empty(Editors);
                 Assert.False(Exists("otheritem", "新杂项0", "10.data"));
                 Assert.DoesNotContain("Contents", Read("otheritem", "新杂项0", "index.xml"));
+                DeleteDuplicates(Jiqiao, "newjuan", "新小项0", "新小项1", new[] { "otheritem", "新杂项0", "index.xml" }, "新杂项0");
                 Select(Jiqiao, "新杂项0");
                 Answer(DialogResult.OK, () => Press(Jiqiao, "jiediandel"));
                 Assert.False(Exists("otheritem", "新杂项0"));
                 Assert.DoesNotContain("bookitem", Read("book", "otherlist.xml"));
+                DeleteDuplicates(Jiqiao, "newbook", "新杂项0", "新杂项1", new[] { "book", "otherlist.xml" });
             });
         }
 

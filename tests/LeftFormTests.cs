@@ -61,6 +61,7 @@ namespace xiaoshuoHelp.Tests
             Run(() =>
             {
                 NewVolume();
+                DeleteDuplicates(Left, "newjie", "新节10", "新节11", new[] { "bookcontent", "新作品0", "index.xml" }, "新作品0", "新章卷回0");
                 Select(Left, "新作品0", "新章卷回0");
                 Press(Left, "newjie");
                 Assert.True(Exists("bookcontent", "新作品0", "10.data"));
@@ -71,10 +72,12 @@ namespace xiaoshuoHelp.Tests
                 Answer(DialogResult.OK, () => Press(Left, "jiediandel"));
                 Assert.False(Exists("bookcontent", "新作品0", "10.data"));
                 Assert.DoesNotContain("Contents", Read("bookcontent", "新作品0", "index.xml"));
+                DeleteDuplicates(Left, "newjuan", "新章卷回0", "新章卷回1", new[] { "bookcontent", "新作品0", "index.xml" }, "新作品0");
                 Select(Left, "新作品0");
                 Answer(DialogResult.OK, () => Press(Left, "jiediandel"));
                 Assert.False(Exists("bookcontent", "新作品0"));
                 Assert.DoesNotContain("bookitem", Read("book", "booklist.xml"));
+                DeleteDuplicates(Left, "newbook", "新作品0", "新作品1", new[] { "book", "booklist.xml" });
                 Tree(Left).SelectedNode = null;
                 Press(Left, "jiediandel");
             });

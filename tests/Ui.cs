@@ -123,7 +123,7 @@ namespace xiaoshuoHelp.Tests
         {
             TreeNode node = Tree(panel).Nodes[0];
             foreach (string text in path)
-                node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
+                node = node.Nodes.Cast<TreeNode>().First(n => n.Text == text);
             Tree(panel).SelectedNode = node;
             return node;
         }
@@ -140,6 +140,32 @@ namespace xiaoshuoHelp.Tests
             List<string> seen = captions.Skip(start).ToList();
             captions.RemoveRange(start, seen.Count);
             return seen;
+        }
+
+        /// <summary>
+        /// Makes two nodes named second under parent as the program numbers them (new, new, delete
+        /// first, new), deletes one, and checks that neither the tree nor the file holds that name.
+        /// </summary>
+        public static void DeleteDuplicates(Form panel, string add, string first, string second, string[] file, params string[] parent)
+        {
+            Action<string> delete = name =>
+            {
+                Select(panel, parent.Concat(new[] { name }).ToArray());
+                Answer(DialogResult.OK, () => Press(panel, "jiediandel"));
+            };
+            Action create = () =>
+            {
+                Select(panel, parent);
+                Press(panel, add);
+            };
+            create();
+            create();
+            delete(first);
+            create();
+            Assert.Equal(2, Select(panel, parent).Nodes.Cast<TreeNode>().Count(n => n.Text == second));
+            delete(second);
+            Assert.DoesNotContain(Select(panel, parent).Nodes.Cast<TreeNode>(), n => n.Text == second);
+            Assert.DoesNotContain("\"" + second + "\"", Read(file));
         }
 
         public static string Read(params string[] path)

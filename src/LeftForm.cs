@@ -406,7 +406,9 @@ namespace xiaoshuoHelp
                         //加label != null为了阻止拖动节点后出现的节点重命名状态确保label有值给出一个其他的问题
                         if (e.Label != null && e.Label != e.Node.Text)
                         {
-                            editbook(e.Label, e.Node.Text);
+                            // A rename that is cancelled or fails keeps the old label, which
+                            // still names the work's folder.
+                            e.CancelEdit = !editbook(e.Label, e.Node.Text);
                         }
                         break;
                     case "zj":
@@ -434,10 +436,10 @@ namespace xiaoshuoHelp
         /// 重命名book
         /// </summary>
         /// <param name="str"></param>
-        private void editbook(string str, string str1)
+        private bool editbook(string str, string str1)
         {
             // The question asks the user to close open editors first. Only OK proceeds; Cancel
-            // leaves the XML and the folder untouched.
+            // leaves the XML and the folder untouched, and returns false.
             DialogResult dr = MessageBox.Show("修改前请先关闭已打开的窗口\n点[确认]修改\n点[取消]关闭已打开的窗口!", "修改作品操作", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
             if (dr == DialogResult.OK)
             {
@@ -451,16 +453,24 @@ namespace xiaoshuoHelp
                     if (chapterNode.Attributes["key"].Value == str1)
                     {
                         XmlElement chapterNodeEle = (XmlElement)chapterNode;
-                        // booklist.xml is saved before the folder move. If Directory.Move throws,
-                        // for example because the target name exists or a file is in use, the list
-                        // already holds the new name.
+                        // The folder is moved before booklist.xml is saved. If Directory.Move
+                        // throws, for example because the target name exists, the list and the
+                        // folder keep the old name.
                         chapterNodeEle.SetAttribute("key", str);
-                        //保存保改        
-                        xmlDoc.Save(filename);
                         //保存保改文件夹
                         string bookfile1 = Application.StartupPath + "\\bookcontent\\" + str;
                         string bookfile2 = Application.StartupPath + "\\bookcontent\\" + str1;
-                        Directory.Move(bookfile2, bookfile1);
+                        try
+                        {
+                            Directory.Move(bookfile2, bookfile1);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, "错误操作", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            return false;
+                        }
+                        //保存保改        
+                        xmlDoc.Save(filename);
 
                         //关闭相关窗口
                         if (FinddockPaneltext(str1) != null)
@@ -478,7 +488,7 @@ namespace xiaoshuoHelp
                     }
                 }
             }
-
+            return dr == DialogResult.OK;
         }
         /// <summary>
         /// 重命名章卷回
@@ -570,6 +580,10 @@ namespace xiaoshuoHelp
                     s++;
                 }
             }
+            // After a delete the count can repeat an existing work's number, so it rises until
+            // the name is unused.
+            while (xdd.SelectSingleNode("book/bookitem[@key='新作品" + s + "']") != null)
+                s++;
             XmlNode xn = xdd.SelectSingleNode("book");
             XmlElement xml = xdd.CreateElement("bookitem");
             xml.SetAttribute("key", "新作品" + s);
@@ -633,6 +647,10 @@ namespace xiaoshuoHelp
                                 s++;
                             }
                         }
+                        // After a delete the count can repeat an existing volume's number, so it
+                        // rises until the name is unused.
+                        while (xdd.SelectSingleNode("Book/Contents[@Name='新章卷回" + s + "']") != null)
+                            s++;
                         XmlNode xn = xdd.SelectSingleNode("Book");
                         XmlElement xml = xdd.CreateElement("Contents");
                         xml.SetAttribute("Name", "新章卷回" + s);
@@ -694,6 +712,11 @@ namespace xiaoshuoHelp
                             zjinttag = zjinttag + ChildNode.ChildNodes.Count;
                             if (ChildNode.Attributes["Name"].Value == treeView1.SelectedNode.Text)
                             {
+                                // After a delete, or for other counts that join to the same
+                                // digits, the number can repeat an existing section's file, so
+                                // zjinttag rises until no file has that name.
+                                while (File.Exists(Application.StartupPath + "\\bookcontent\\" + bookstr + "\\" + bookinttag + zjinttag.ToString() + ".data"))
+                                    zjinttag++;
                                 XmlElement chapterNodeEle = xdd.CreateElement("Chapter");
                                 // Both parts are joined as text, not summed. With volumes holding
                                 // 2 and 3 sections and the second selected, the name is "新节25" and
@@ -706,8 +729,8 @@ namespace xiaoshuoHelp
                                 xdd.Save(filename);
                                 //建立新节文本文件
                                 string fileName = Application.StartupPath + "\\bookcontent\\" + bookstr + "\\" + bookinttag + zjinttag.ToString() + ".data";
-                                // When the .data file already exists, the XML entry is still added
-                                // but no editor is opened.
+                                // The loop above left the file name unused, so the file is new
+                                // and its editor opens.
                                 if (!File.Exists(fileName))
                                 {
                                     FileStream fs = File.Create(fileName);
@@ -745,7 +768,10 @@ namespace xiaoshuoHelp
             {
                 //再次加载菜单防止前面添加成功而显示出错
                 Bind_TreeView();
-                treeView1.SelectedNode.Expand();
+                // Nothing may be selected, for instance when the button is pressed with no node
+                // selected.
+                if (treeView1.SelectedNode != null)
+                    treeView1.SelectedNode.Expand();
                 //如果已打开相关窗口则激活窗口
                 if (FindDocument(bookinttag + zjinttag.ToString()) != null)
                 {
@@ -788,7 +814,7 @@ namespace xiaoshuoHelp
                     {
                         // For a section, the name passed is its display Name. deljie matches on
                         // Name, not FileName.
-                        deljie(treeView1.SelectedNode.Parent.Parent.Text, treeView1.SelectedNode.Text);
+                        deljie(treeView1.SelectedNode.Parent.Parent.Text, treeView1.SelectedNode.Parent.Text, treeView1.SelectedNode.Text);
                     }
                     break;
             }
@@ -880,7 +906,7 @@ namespace xiaoshuoHelp
         /// 删除章节
         /// </summary>
         /// <param name="str"></param>
-        private void deljie(string bookstr, string str)
+        private void deljie(string bookstr, string zjstr, string str)
         {
             string filename = Application.StartupPath + "\\bookcontent\\" + bookstr + "\\index.xml";
             XmlDocument xmlDoc = new XmlDocument();
@@ -890,9 +916,9 @@ namespace xiaoshuoHelp
             {
                 foreach (XmlNode xmlChildNode1 in xmlChildNode.ChildNodes.Cast<XmlNode>().ToArray())
                 {
-                    // Sections are matched by display Name in every volume of the work, so every
-                    // section sharing that name is affected.
-                    if (xmlChildNode1.Attributes["Name"].Value == str)
+                    // Sections are matched by display Name in the selected volume, so every section
+                    // there sharing that name is affected, and none in other volumes.
+                    if (xmlChildNode.Attributes["Name"].Value == zjstr && xmlChildNode1.Attributes["Name"].Value == str)
                     {
                         string delstr = Application.StartupPath + "\\bookcontent\\" + bookstr + "\\" + xmlChildNode1.Attributes["FileName"].Value + ".data";
                         //尝试直接删除文件快速然后删除xml节点

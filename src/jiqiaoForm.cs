@@ -196,7 +196,9 @@ namespace xiaoshuoHelp
 						// write.
 						if(e.Label != null && e.Label != e.Node.Text)
 						{
-							editbook(e.Label,e.Node.Text);
+							// A rename that is cancelled or fails keeps the old label, which
+							// still names the group's folder.
+							e.CancelEdit = !editbook(e.Label,e.Node.Text);
 						}         
 						break;
 		            case "zj": //新章
@@ -218,10 +220,10 @@ namespace xiaoshuoHelp
 		        } 
 		     }
 		}	
-		private void editbook(string str,string str1)
+		private bool editbook(string str,string str1)
 		{
-			// OK renames. Cancel does nothing, leaving the user to close open windows first; the
-			// tree label still shows the new text until the next rebuild.
+			// OK renames. Cancel does nothing, leaving the user to close open windows first, and
+			// returns false so that the tree keeps the old label.
 			DialogResult res = MessageBox.Show("修改前请先关闭已打开的窗口\n点[确认]修改\n点[取消]关闭已打开的窗口!",
 			                                   "修改作品操作",MessageBoxButtons.OKCancel,MessageBoxIcon.Warning );
 	        if (res == DialogResult.OK)
@@ -238,12 +240,20 @@ namespace xiaoshuoHelp
 					{				
 						XmlElement element1 =(XmlElement)node1;
 						element1.SetAttribute("key",str);	
-						// The list is saved before the folder is moved. If Move throws,
-						// otherlist.xml already names a folder that does not exist.
-						doc.Save(listpath);  					
+						// The folder is moved before the list is saved. If Move throws, for
+						// example because the target name exists, both keep the old name.
 						string newname=Application.StartupPath + "\\otheritem\\"+str;
 						string oldname=Application.StartupPath + "\\otheritem\\"+str1;
-						System.IO.Directory.Move(oldname,newname);
+						try
+						{
+							System.IO.Directory.Move(oldname,newname);
+						}
+						catch (Exception ex)
+						{
+							MessageBox.Show(ex.Message, "错误操作", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							return false;
+						}
+						doc.Save(listpath);  					
 						if(FinddockPaneltext(str1)!= null)
 							{
 							  foreach (IDockContent content1 in MainForm.dockPanel.Documents)
@@ -260,6 +270,7 @@ namespace xiaoshuoHelp
 				}	
 				listpath=null;
 	       }			
+			return res == DialogResult.OK;
 		}		
 		private void editzj(string str,string str1,string bookname)
 		{
@@ -327,8 +338,8 @@ namespace xiaoshuoHelp
 			doc.Load(listpath);					
 
 			// count is the number of existing items, so the first new group is "新杂项0". After a
-			// delete, count can repeat an existing name; the folder then already exists and is
-			// reused.
+			// delete, count can repeat an existing name, so it rises below until the name is
+			// unused.
 			foreach(XmlNode node1 in doc.SelectNodes("book"))
 			{
 				
@@ -337,6 +348,8 @@ namespace xiaoshuoHelp
 						count++;
 					}
 			}
+			while (doc.SelectSingleNode("book/bookitem[@key='新杂项"+count+"']") != null)
+				count++;
 			//添加书名
 			XmlNode book=doc.SelectSingleNode("book");
 			XmlElement ss = doc.CreateElement("bookitem");
@@ -394,7 +407,9 @@ namespace xiaoshuoHelp
 					XmlNode store=doc.SelectSingleNode("Book");
 					XmlElement item = doc.CreateElement("Contents");			
 					// count includes every child node of Book, so names keep rising with the
-					// number of sections; after a delete they can repeat.
+					// number of sections; after a delete it rises until the name is unused.
+					while (doc.SelectSingleNode("Book/Contents[@Name='新小项"+count+"']") != null)
+						count++;
 					item.SetAttribute("Name", "新小项"+count);//count 章节号
 					item.SetAttribute("tag", "zj");
 					store.AppendChild(item);
@@ -445,15 +460,17 @@ namespace xiaoshuoHelp
 							{
 								//添加索引
 								XmlElement item = doc.CreateElement("Chapter");
+								while (File.Exists(Application.StartupPath + "\\otheritem\\"+filename+"\\"+i +row.ToString()+".data"))
+									row++;
 								// The number is i and row joined as text, not added: i is the
 								// 1-based position of this section and row the Chapter count of
 								// all sections up to and including it. With i=2 and row=13 the
 								// entry is "新项名213" and its file is "213.data".
 								item.SetAttribute("Name", "新项名"+i +row);//count 章节号
-								// The same joined digits become the file key. Different (i, row)
-								// pairs can join to the same text, e.g. 1 and 12 versus 11 and 2,
-								// and then File.Exists below skips creating the file and opening
-								// the editor.
+								// The same joined digits become the file key. After a delete, or
+								// when different (i, row) pairs join to the same text, e.g. 1 and
+								// 12 versus 11 and 2, the key can repeat an existing file, so row
+								// rose above until no file has that key.
 								item.SetAttribute("FileName", i +row.ToString());//filename
 								node1.AppendChild(item);
 								doc.Save(str3);				
@@ -496,7 +513,10 @@ namespace xiaoshuoHelp
 			}
 			catch{
 				Bind_TreeView();
-				treeViewjq.SelectedNode.Expand() ; //展开
+				// Nothing may be selected, for instance when the button is pressed with no
+				// node selected.
+				if (treeViewjq.SelectedNode != null)
+					treeViewjq.SelectedNode.Expand() ; //展开
 				if (FindDocument( i +row.ToString())!=null)
 					{
 						System.Windows.Forms.Form form = FindDocument(i +row.ToString()) as Form;
@@ -536,7 +556,7 @@ namespace xiaoshuoHelp
 						res = MessageBox.Show("删除[" + treeViewjq.SelectedNode.Text + "]" + "\n点[确认]删除\n取消操作点[取消]!", "删除操作", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
 				        if (res == DialogResult.OK) //
 				        { 
-				           deljie(treeViewjq.SelectedNode.Parent.Parent.Text,treeViewjq.SelectedNode.Text);               
+				           deljie(treeViewjq.SelectedNode.Parent.Parent.Text,treeViewjq.SelectedNode.Parent.Text,treeViewjq.SelectedNode.Text);               
 			   	        }
 		                break;
 		          }                     
@@ -622,7 +642,7 @@ namespace xiaoshuoHelp
 			doc.Save(listpath);
 			Bind_TreeView();
 		}
-		private void deljie(string bookstr,string str)
+		private void deljie(string bookstr,string zjstr,string str)
 		{
 			string listpath = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+"index.xml";
 			XmlDocument doc = new XmlDocument();
@@ -632,7 +652,9 @@ namespace xiaoshuoHelp
 			{					
 				foreach (XmlNode cNode0 in node1.ChildNodes.Cast<XmlNode>().ToArray())
 				{
-					if (cNode0.Attributes["Name"].Value == str)
+					// Only entries of the selected sub-item match; one of the same name under
+					// another sub-item stays.
+					if (node1.Attributes["Name"].Value == zjstr && cNode0.Attributes["Name"].Value == str)
 					{
 						string  str1 = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+ cNode0.Attributes["FileName"].Value + ".data" ;
 						if (File.Exists(str1))

@@ -77,7 +77,7 @@ namespace xiaoshuoHelp.Tests
                 Answer(DialogResult.OK, () => Press(Jiqiao, "jiediandel"));
                 Assert.Empty(Editors);
                 Assert.False(Exists("otheritem", "新杂项0", "10.data"));
-                DeleteDuplicates(Jiqiao, "newjie", "新项名10", "新项名11", new[] { "otheritem", "新杂项0", "index.xml" }, "新杂项0", "新小项0");
+                DeleteDuplicates(Jiqiao, "newjie", "新项名10", "新项名11", "新项名12", new[] { "otheritem", "新杂项0", "index.xml" }, "新杂项0", "新小项0");
                 Select(Jiqiao, "新杂项0", "新小项0");
                 Press(Jiqiao, "newjie");
                 Select(Jiqiao, "新杂项0", "新小项0");
@@ -85,12 +85,15 @@ namespace xiaoshuoHelp.Tests
                 Assert.Empty(Editors);
                 Assert.False(Exists("otheritem", "新杂项0", "10.data"));
                 Assert.DoesNotContain("Contents", Read("otheritem", "新杂项0", "index.xml"));
-                DeleteDuplicates(Jiqiao, "newjuan", "新小项0", "新小项1", new[] { "otheritem", "新杂项0", "index.xml" }, "新杂项0");
+                DeleteDuplicates(Jiqiao, "newjuan", "新小项0", "新小项1", "新小项2", new[] { "otheritem", "新杂项0", "index.xml" }, "新杂项0");
                 Select(Jiqiao, "新杂项0");
                 Answer(DialogResult.OK, () => Press(Jiqiao, "jiediandel"));
                 Assert.False(Exists("otheritem", "新杂项0"));
                 Assert.DoesNotContain("bookitem", Read("book", "otherlist.xml"));
-                DeleteDuplicates(Jiqiao, "newbook", "新杂项0", "新杂项1", new[] { "book", "otherlist.xml" });
+                DeleteDuplicates(Jiqiao, "newbook", "新杂项0", "新杂项1", "新杂项2", new[] { "book", "otherlist.xml" });
+                Tree(Jiqiao).SelectedNode = null;
+                Press(Jiqiao, "newjie");
+                DeleteKeepsTheNameInOtherVolumes(Jiqiao, "otherlist.xml", "otheritem");
             });
         }
 
@@ -106,10 +109,8 @@ namespace xiaoshuoHelp.Tests
                 Assert.Equal("对话", Editors.Single().TabText);
                 subItem = Select(Jiqiao, "新杂项0", "新小项0");
                 Raise(Tree(Jiqiao), "OnAfterLabelEdit", new NodeLabelEditEventArgs(subItem, "描写"));
-                TreeNode group = Select(Jiqiao, "新杂项0");
-                Answer(DialogResult.OK, () => Raise(Tree(Jiqiao), "OnAfterLabelEdit", new NodeLabelEditEventArgs(group, "手法")));
+                RenameGroup(Jiqiao, "otherlist.xml", "otheritem", "新杂项0", "手法");
                 Assert.Empty(Editors);
-                Assert.Contains("key=\"手法\"", Read("book", "otherlist.xml"));
                 string index = Read("otheritem", "手法", "index.xml");
                 Assert.Contains("Name=\"描写\"", index);
                 Assert.Contains("Name=\"对话\" FileName=\"10\"", index);

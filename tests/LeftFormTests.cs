@@ -61,7 +61,7 @@ namespace xiaoshuoHelp.Tests
             Run(() =>
             {
                 NewVolume();
-                DeleteDuplicates(Left, "newjie", "新节10", "新节11", new[] { "bookcontent", "新作品0", "index.xml" }, "新作品0", "新章卷回0");
+                DeleteDuplicates(Left, "newjie", "新节10", "新节11", "新节12", new[] { "bookcontent", "新作品0", "index.xml" }, "新作品0", "新章卷回0");
                 Select(Left, "新作品0", "新章卷回0");
                 Press(Left, "newjie");
                 Assert.True(Exists("bookcontent", "新作品0", "10.data"));
@@ -72,14 +72,16 @@ namespace xiaoshuoHelp.Tests
                 Answer(DialogResult.OK, () => Press(Left, "jiediandel"));
                 Assert.False(Exists("bookcontent", "新作品0", "10.data"));
                 Assert.DoesNotContain("Contents", Read("bookcontent", "新作品0", "index.xml"));
-                DeleteDuplicates(Left, "newjuan", "新章卷回0", "新章卷回1", new[] { "bookcontent", "新作品0", "index.xml" }, "新作品0");
+                DeleteDuplicates(Left, "newjuan", "新章卷回0", "新章卷回1", "新章卷回2", new[] { "bookcontent", "新作品0", "index.xml" }, "新作品0");
                 Select(Left, "新作品0");
                 Answer(DialogResult.OK, () => Press(Left, "jiediandel"));
                 Assert.False(Exists("bookcontent", "新作品0"));
                 Assert.DoesNotContain("bookitem", Read("book", "booklist.xml"));
-                DeleteDuplicates(Left, "newbook", "新作品0", "新作品1", new[] { "book", "booklist.xml" });
+                DeleteDuplicates(Left, "newbook", "新作品0", "新作品1", "新作品2", new[] { "book", "booklist.xml" });
                 Tree(Left).SelectedNode = null;
                 Press(Left, "jiediandel");
+                Press(Left, "newjie");
+                DeleteKeepsTheNameInOtherVolumes(Left, "booklist.xml", "bookcontent");
             });
         }
 
@@ -92,13 +94,8 @@ namespace xiaoshuoHelp.Tests
                 TreeNode volume = Select(Left, "新作品0", "新章卷回0");
                 Raise(Tree(Left), "OnAfterLabelEdit", new NodeLabelEditEventArgs(volume, "第一卷"));
                 Assert.Contains("Name=\"第一卷\"", Read("bookcontent", "新作品0", "index.xml"));
-                TreeNode work = Select(Left, "新作品0");
-                Answer(DialogResult.Cancel, () => Raise(Tree(Left), "OnAfterLabelEdit", new NodeLabelEditEventArgs(work, "长篇")));
-                Assert.True(Exists("bookcontent", "新作品0"));
-                Answer(DialogResult.OK, () => Raise(Tree(Left), "OnAfterLabelEdit", new NodeLabelEditEventArgs(work, "长篇")));
-                Assert.Contains("key=\"长篇\"", Read("book", "booklist.xml"));
+                RenameGroup(Left, "booklist.xml", "bookcontent", "新作品0", "长篇");
                 Assert.Contains("第一卷", Read("bookcontent", "长篇", "index.xml"));
-                Assert.False(Exists("bookcontent", "新作品0"));
             });
         }
 

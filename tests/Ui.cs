@@ -143,10 +143,11 @@ namespace xiaoshuoHelp.Tests
         }
 
         /// <summary>
-        /// Makes two nodes named second under parent as the program numbers them (new, new, delete
-        /// first, new), deletes one, and checks that neither the tree nor the file holds that name.
+        /// Makes first and second under parent, deletes first and makes one more, which gets third,
+        /// a name of its own. Then names it second in the file, deletes one of the two, and checks
+        /// that neither the tree nor the file holds that name.
         /// </summary>
-        public static void DeleteDuplicates(Form panel, string add, string first, string second, string[] file, params string[] parent)
+        public static void DeleteDuplicates(Form panel, string add, string first, string second, string third, string[] file, params string[] parent)
         {
             Action<string> delete = name =>
             {
@@ -162,10 +163,65 @@ namespace xiaoshuoHelp.Tests
             create();
             delete(first);
             create();
+            Assert.Equal(new[] { second, third }, Select(panel, parent).Nodes.Cast<TreeNode>().Select(n => n.Text));
+            File.WriteAllText(Path.Combine(Dir, Path.Combine(file)), Read(file).Replace("\"" + third + "\"", "\"" + second + "\""));
+            Refresh(panel);
             Assert.Equal(2, Select(panel, parent).Nodes.Cast<TreeNode>().Count(n => n.Text == second));
             delete(second);
             Assert.DoesNotContain(Select(panel, parent).Nodes.Cast<TreeNode>(), n => n.Text == second);
             Assert.DoesNotContain("\"" + second + "\"", Read(file));
+        }
+
+        /// <summary>
+        /// Lists one work or group whose two volumes each hold a section 第一节, deletes the first
+        /// volume's, and checks that the other stays with its file.
+        /// </summary>
+        public static void DeleteKeepsTheNameInOtherVolumes(Form panel, string list, string folder)
+        {
+            File.WriteAllText(Path.Combine(Dir, "book", list), "<book><bookitem key=\"书\" tag=\"book\" /></book>");
+            Directory.CreateDirectory(Path.Combine(Dir, folder, "书"));
+            File.WriteAllText(Path.Combine(Dir, folder, "书", "index.xml"), "<Book><Contents Name=\"卷一\" tag=\"zj\"><Chapter Name=\"第一节\" FileName=\"11\" />" +
+                "</Contents><Contents Name=\"卷二\" tag=\"zj\"><Chapter Name=\"第一节\" FileName=\"21\" /></Contents></Book>");
+            File.WriteAllText(Path.Combine(Dir, folder, "书", "21.data"), "");
+            Refresh(panel);
+            Select(panel, "书", "卷一", "第一节");
+            Answer(DialogResult.OK, () => Press(panel, "jiediandel"));
+            Assert.Empty(Select(panel, "书", "卷一").Nodes);
+            Assert.Equal("21", Select(panel, "书", "卷二", "第一节").Tag);
+            Assert.True(Exists(folder, "书", "21.data"));
+        }
+
+        /// <summary>
+        /// Renames a work or group by editing its label: Cancel, and OK onto a name whose folder
+        /// exists, keep the old label, list entry and folder; then OK renames all three.
+        /// </summary>
+        public static void RenameGroup(Form panel, string list, string folder, string old, string name)
+        {
+            List<string> seen = null;
+            // The label is typed into the tree's own edit box, so the tree decides what it shows.
+            Func<DialogResult, string> rename = result =>
+            {
+                TreeNode node = Select(panel, old);
+                node.BeginEdit();
+                Tree(panel).Controls.OfType<TextBox>().Single().Text = name;
+                seen = Answer(result, () => node.EndEdit(false));
+                return node.Text;
+            };
+            Assert.Equal(old, rename(DialogResult.Cancel));
+            Directory.CreateDirectory(Path.Combine(Dir, folder, name));
+            Assert.Equal(old, rename(DialogResult.OK));
+            Assert.Equal(new[] { "修改作品操作", "错误操作" }, seen);
+            Assert.Contains("key=\"" + old + "\"", Read("book", list));
+            Assert.True(Exists(folder, old, "index.xml"));
+            Directory.Delete(Path.Combine(Dir, folder, name));
+            Assert.Equal(name, rename(DialogResult.OK));
+            Assert.Contains("key=\"" + name + "\"", Read("book", list));
+            Assert.False(Exists(folder, old));
+        }
+
+        public static void Refresh(Form panel)
+        {
+            Press(panel, panel is LeftForm ? "shuaxing" : "loadf5");
         }
 
         public static string Read(params string[] path)

@@ -176,7 +176,7 @@ namespace xiaoshuoHelp
             this.shuaxing.Name = "shuaxing";
             this.shuaxing.Size = new System.Drawing.Size(33, 21);
             this.shuaxing.Text = "刷新";
-            this.shuaxing.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.shuaxing.Click += new System.EventHandler(this.shuaxing_Click);
             // 
             // LeftForm
             // 
@@ -339,7 +339,7 @@ namespace xiaoshuoHelp
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public void toolStripButton1_Click(object sender, EventArgs e)
+        public void shuaxing_Click(object sender, EventArgs e)
         {
             Bind_TreeView();
         }

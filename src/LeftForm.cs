@@ -392,7 +392,6 @@ namespace xiaoshuoHelp
         {
             // The switch reads SelectedNode rather than e.Node. This relies on the node being
             // edited also being the selected one.
-            string zjstr;//所属卷
             string bookstr;//所属作品
             // A Tag that is not "top", "book" or "zj" falls to default and is treated as a
             // section.
@@ -423,10 +422,10 @@ namespace xiaoshuoHelp
                         {
                             // For a section, Parent.Parent is the work, whose name locates
                             // index.xml.
-                            zjstr = treeView1.SelectedNode.Parent.Parent.Text;
+                            bookstr = treeView1.SelectedNode.Parent.Parent.Text;
                             // The section is passed by its Tag (FileName), not its old name. The
                             // match is by file, and the .data file keeps its name.
-                            editcontent(e.Label, e.Node.Tag, zjstr);
+                            editcontent(e.Label, e.Node.Tag, bookstr);
                         }
                         break;
                 }

@@ -109,8 +109,8 @@ namespace xiaoshuoHelp
         {
             // Turns the tree's top-left into screen coordinates so the mouse position can be made
             // relative to the tree for GetNodeAt.
-            Point p = currentForm.PointToScreen(tv.Location); //求的a不包含标题栏的坐标
-            Point b = new Point(MousePosition.X - p.X, MousePosition.Y - p.Y); //Position读取鼠标相对于屏幕的坐标，减去窗口大小为a
+            Point p = currentForm.PointToScreen(tv.Location); //求的p不包含标题栏的坐标
+            Point b = new Point(MousePosition.X - p.X, MousePosition.Y - p.Y); //Position读取鼠标相对于屏幕的坐标，减去窗口大小为p
             return tv.GetNodeAt(b);
         }
 		void treeViewjq_MouseDown(object sender, MouseEventArgs e)
@@ -352,10 +352,10 @@ namespace xiaoshuoHelp
 				count++;
 			//添加书名
 			XmlNode book=doc.SelectSingleNode("book");
-			XmlElement ss = doc.CreateElement("bookitem");
-			ss.SetAttribute("key", "新杂项"+count);
-			ss.SetAttribute("tag", "book");
-			book.AppendChild(ss);
+			XmlElement item = doc.CreateElement("bookitem");
+			item.SetAttribute("key", "新杂项"+count);
+			item.SetAttribute("tag", "book");
+			book.AppendChild(item);
 			doc.Save(listpath);
 			listpath=null;
 			
@@ -404,7 +404,7 @@ namespace xiaoshuoHelp
 						}
 					}
 					//添加索引
-					XmlNode store=doc.SelectSingleNode("Book");
+					XmlNode book=doc.SelectSingleNode("Book");
 					XmlElement item = doc.CreateElement("Contents");			
 					// count includes every child node of Book, so names keep rising with the
 					// number of sections; after a delete it rises until the name is unused.
@@ -412,7 +412,7 @@ namespace xiaoshuoHelp
 						count++;
 					item.SetAttribute("Name", "新小项"+count);//count 章节号
 					item.SetAttribute("tag", "zj");
-					store.AppendChild(item);
+					book.AppendChild(item);
 					doc.Save(str3);
 					str3=null;
 					
@@ -447,8 +447,8 @@ namespace xiaoshuoHelp
 				{
 					if(treeViewjq.SelectedNode.Tag.ToString()=="zj")
 					{					
-						string filename=treeViewjq.SelectedNode.Parent.Text;
-						string str3 =  Application.StartupPath + "\\otheritem\\"+filename +"\\"+"index.xml";
+						string bookname=treeViewjq.SelectedNode.Parent.Text;
+						string str3 =  Application.StartupPath + "\\otheritem\\"+bookname +"\\"+"index.xml";
 						XmlDocument doc = new XmlDocument();
 						doc.XmlResolver = null;
 						doc.Load(str3);	
@@ -460,7 +460,7 @@ namespace xiaoshuoHelp
 							{
 								//添加索引
 								XmlElement item = doc.CreateElement("Chapter");
-								while (File.Exists(Application.StartupPath + "\\otheritem\\"+filename+"\\"+i +row.ToString()+".data"))
+								while (File.Exists(Application.StartupPath + "\\otheritem\\"+bookname+"\\"+i +row.ToString()+".data"))
 									row++;
 								// The number is i and row joined as text, not added: i is the
 								// 1-based position of this section and row the Chapter count of
@@ -476,7 +476,7 @@ namespace xiaoshuoHelp
 								doc.Save(str3);				
 								
 								//建新相应文件	
-								string str =  Application.StartupPath + "\\otheritem\\"+filename+"\\"+i +row.ToString()+".data";
+								string str =  Application.StartupPath + "\\otheritem\\"+bookname+"\\"+i +row.ToString()+".data";
 								if (!File.Exists(str))
 								{
 									FileStream fs=File.Create(str);	
@@ -569,14 +569,14 @@ namespace xiaoshuoHelp
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 			doc.Load(listpath);
-			XmlNode writerstore = doc.SelectSingleNode("book");
+			XmlNode book = doc.SelectSingleNode("book");
 			// The loop walks a copy of ChildNodes, so removing a child does not end it early and
 			// every duplicate key is removed.
-			foreach (XmlNode cNode0 in writerstore.ChildNodes.Cast<XmlNode>().ToArray())
+			foreach (XmlNode cNode0 in book.ChildNodes.Cast<XmlNode>().ToArray())
 			{
 				if (cNode0.Attributes["key"].Value == str)
 				{
-					writerstore.RemoveChild(cNode0);
+					book.RemoveChild(cNode0);
 					if (Directory.Exists(str1))
 						{
 						// Deletes the group folder recursively, including every .data file, before

@@ -434,8 +434,8 @@ namespace xiaoshuoHelp
         /// <summary>
         /// 重命名book
         /// </summary>
-        /// <param name="str"></param>
-        private bool editbook(string str, string str1)
+        /// <param name="newname"></param>
+        private bool editbook(string newname, string oldname)
         {
             // The question asks the user to close open editors first. Only OK proceeds; Cancel
             // leaves the XML and the folder untouched, and returns false.
@@ -449,19 +449,19 @@ namespace xiaoshuoHelp
                 XmlNodeList xmlNodeList = xmlDoc.SelectNodes("book/bookitem");
                 foreach (XmlNode chapterNode in xmlNodeList)
                 {
-                    if (chapterNode.Attributes["key"].Value == str1)
+                    if (chapterNode.Attributes["key"].Value == oldname)
                     {
                         XmlElement chapterNodeEle = (XmlElement)chapterNode;
                         // The folder is moved before booklist.xml is saved. If Directory.Move
                         // throws, for example because the target name exists, the list and the
                         // folder keep the old name.
-                        chapterNodeEle.SetAttribute("key", str);
+                        chapterNodeEle.SetAttribute("key", newname);
                         //保存保改文件夹
-                        string bookfile1 = Application.StartupPath + "\\bookcontent\\" + str;
-                        string bookfile2 = Application.StartupPath + "\\bookcontent\\" + str1;
+                        string newpath = Application.StartupPath + "\\bookcontent\\" + newname;
+                        string oldpath = Application.StartupPath + "\\bookcontent\\" + oldname;
                         try
                         {
-                            Directory.Move(bookfile2, bookfile1);
+                            Directory.Move(oldpath, newpath);
                         }
                         catch (Exception ex)
                         {
@@ -472,11 +472,11 @@ namespace xiaoshuoHelp
                         xmlDoc.Save(filename);
 
                         //关闭相关窗口
-                        if (FinddockPaneltext(str1) != null)
+                        if (FinddockPaneltext(oldname) != null)
                         {
                             foreach (IDockContent doc in MainForm.dockPanel.Documents)
                             {
-                                if (doc.DockHandler.Form.Text == str1)
+                                if (doc.DockHandler.Form.Text == oldname)
                                 {
                                     doc.DockHandler.Hide();
                                 }
@@ -492,8 +492,8 @@ namespace xiaoshuoHelp
         /// <summary>
         /// 重命名章卷回
         /// </summary>
-        /// <param name="str"></param>
-        private void editzj(string str, string str1, string bookname)
+        /// <param name="newname"></param>
+        private void editzj(string newname, string oldname, string bookname)
         {
             string filename = Application.StartupPath + "\\bookcontent\\" + bookname + "\\index.xml";
             XmlDocument xmlDoc;
@@ -504,10 +504,10 @@ namespace xiaoshuoHelp
             {
                 // Volumes are matched by Name, so among duplicate names only the first is renamed.
                 // Nothing on disk is named after a volume, so only the XML changes.
-                if (chapterNode.Attributes["Name"].Value == str1)
+                if (chapterNode.Attributes["Name"].Value == oldname)
                 {
                     XmlElement chapterNodeEle = (XmlElement)chapterNode;
-                    chapterNodeEle.SetAttribute("Name", str);
+                    chapterNodeEle.SetAttribute("Name", newname);
                     //保存更改        
                     xmlDoc.Save(filename);
                     break;
@@ -517,8 +517,8 @@ namespace xiaoshuoHelp
         /// <summary>
         /// 重命名章节
         /// </summary>
-        /// <param name="str"></param>
-        private void editcontent(string str, object str1, string bookname)
+        /// <param name="newname"></param>
+        private void editcontent(string newname, object file, string bookname)
         {
             string filename = Application.StartupPath + "\\bookcontent\\" + bookname + "\\index.xml";
             XmlDocument xmlDoc;
@@ -534,23 +534,23 @@ namespace xiaoshuoHelp
                 {
                     // The match is by FileName, so only the section's display Name changes. The
                     // .data file keeps its name.
-                    if (bookNode.Attributes["FileName"].Value == str1.ToString())
+                    if (bookNode.Attributes["FileName"].Value == file.ToString())
                     {
                         XmlElement chapterNodeEle = (XmlElement)bookNode;
-                        chapterNodeEle.SetAttribute("Name", str);
+                        chapterNodeEle.SetAttribute("Name", newname);
                         //保存保改        
                         xmlDoc.Save(filename);
                         // An editor open on this file (ToolTipText == FileName) is hidden and a
                         // fresh one is opened, so the tab shows the new name.
                         foreach (IDockContent doc in MainForm.dockPanel.Documents)
                         {
-                            if (doc.DockHandler.ToolTipText == str1.ToString())
+                            if (doc.DockHandler.ToolTipText == file.ToString())
                             {
                                 doc.DockHandler.Hide();
                             }
                         }
                         EditForm EditF = new EditForm();
-                        EditF.EditFormpram(bookname, str, str1.ToString());
+                        EditF.EditFormpram(bookname, newname, file.ToString());
                         EditF.Show(MainForm.dockPanel);
                         break;
                     }
@@ -821,19 +821,19 @@ namespace xiaoshuoHelp
         /// <summary>
         /// 删除book
         /// </summary>
-        /// <param name="str"></param>
-        private void delbook(string str)
+        /// <param name="bookstr"></param>
+        private void delbook(string bookstr)
         {
             // The work's whole folder, including index.xml and every .data file, is deleted
             // recursively. The list is saved only after the loop.
             string filename = Application.StartupPath + "\\book\\booklist.xml";
-            string delfilename = Application.StartupPath + "\\bookcontent\\" + str;
+            string delfilename = Application.StartupPath + "\\bookcontent\\" + bookstr;
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(filename);
             XmlNode xmlNode = xmlDoc.SelectSingleNode("book");
             foreach (XmlNode xmlChildNode in xmlNode.ChildNodes.Cast<XmlNode>().ToArray())
             {
-                if (xmlChildNode.Attributes["key"].Value == str)
+                if (xmlChildNode.Attributes["key"].Value == bookstr)
                 {
                     xmlNode.RemoveChild(xmlChildNode);
                     if (Directory.Exists(delfilename))
@@ -844,11 +844,11 @@ namespace xiaoshuoHelp
             }
             // Editors are matched by Form.Text equal to the work name, the same rule editbook
             // uses.
-            if (FinddockPaneltext(str) != null)
+            if (FinddockPaneltext(bookstr) != null)
             {
                 foreach (IDockContent doc in MainForm.dockPanel.Documents)
                 {
-                    if (doc.DockHandler.Form.Text == str)
+                    if (doc.DockHandler.Form.Text == bookstr)
                     {
                         doc.DockHandler.Hide();
                     }
@@ -860,8 +860,8 @@ namespace xiaoshuoHelp
         /// <summary>
         /// 删除章卷
         /// </summary>
-        /// <param name="str"></param>
-        private void delzj(string bookstr, string str)
+        /// <param name="zjstr"></param>
+        private void delzj(string bookstr, string zjstr)
         {
             string filename = Application.StartupPath + "\\bookcontent\\" + bookstr + "\\index.xml";
             XmlDocument xmlDoc = new XmlDocument();
@@ -871,7 +871,7 @@ namespace xiaoshuoHelp
             {
                 foreach (XmlNode xmlChildNode1 in xmlChildNode.ChildNodes.Cast<XmlNode>().ToArray())
                 {
-                    if (xmlChildNode1.Attributes["Name"].Value == str)
+                    if (xmlChildNode1.Attributes["Name"].Value == zjstr)
                     {
                         // Each section's .data file is deleted, and its open editor is hidden,
                         // before the volume element is removed. A section whose file is absent is
@@ -904,8 +904,8 @@ namespace xiaoshuoHelp
         /// <summary>
         /// 删除章节
         /// </summary>
-        /// <param name="str"></param>
-        private void deljie(string bookstr, string zjstr, string str)
+        /// <param name="jiestr"></param>
+        private void deljie(string bookstr, string zjstr, string jiestr)
         {
             string filename = Application.StartupPath + "\\bookcontent\\" + bookstr + "\\index.xml";
             XmlDocument xmlDoc = new XmlDocument();
@@ -917,7 +917,7 @@ namespace xiaoshuoHelp
                 {
                     // Sections are matched by display Name in the selected volume, so every section
                     // there sharing that name is affected, and none in other volumes.
-                    if (xmlChildNode.Attributes["Name"].Value == zjstr && xmlChildNode1.Attributes["Name"].Value == str)
+                    if (xmlChildNode.Attributes["Name"].Value == zjstr && xmlChildNode1.Attributes["Name"].Value == jiestr)
                     {
                         string delstr = Application.StartupPath + "\\bookcontent\\" + bookstr + "\\" + xmlChildNode1.Attributes["FileName"].Value + ".data";
                         //尝试直接删除文件快速然后删除xml节点

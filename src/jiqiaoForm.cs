@@ -220,7 +220,7 @@ namespace xiaoshuoHelp
 		        } 
 		     }
 		}	
-		private bool editbook(string str,string str1)
+		private bool editbook(string newname,string oldname)
 		{
 			// OK renames. Cancel does nothing, leaving the user to close open windows first, and
 			// returns false so that the tree keeps the old label.
@@ -236,17 +236,17 @@ namespace xiaoshuoHelp
 				
 				foreach(XmlNode node1 in doc.SelectNodes("book/bookitem"))
 				{
-					if(node1.Attributes["key"].Value == str1)
+					if(node1.Attributes["key"].Value == oldname)
 					{				
 						XmlElement element1 =(XmlElement)node1;
-						element1.SetAttribute("key",str);	
+						element1.SetAttribute("key",newname);	
 						// The folder is moved before the list is saved. If Move throws, for
 						// example because the target name exists, both keep the old name.
-						string newname=Application.StartupPath + "\\otheritem\\"+str;
-						string oldname=Application.StartupPath + "\\otheritem\\"+str1;
+						string newpath=Application.StartupPath + "\\otheritem\\"+newname;
+						string oldpath=Application.StartupPath + "\\otheritem\\"+oldname;
 						try
 						{
-							System.IO.Directory.Move(oldname,newname);
+							System.IO.Directory.Move(oldpath,newpath);
 						}
 						catch (Exception ex)
 						{
@@ -254,11 +254,11 @@ namespace xiaoshuoHelp
 							return false;
 						}
 						doc.Save(listpath);  					
-						if(FinddockPaneltext(str1)!= null)
+						if(FinddockPaneltext(oldname)!= null)
 							{
 							  foreach (IDockContent content1 in MainForm.dockPanel.Documents)
 							  {
-								  if(content1.DockHandler.Form.Text==str1)
+								  if(content1.DockHandler.Form.Text==oldname)
 								  {
 									  content1.DockHandler.Hide();
 								  }
@@ -272,7 +272,7 @@ namespace xiaoshuoHelp
 	       }			
 			return res == DialogResult.OK;
 		}		
-		private void editzj(string str,string str1,string bookname)
+		private void editzj(string newname,string oldname,string bookname)
 		{
 				string listpath = Application.StartupPath + "\\otheritem\\"+bookname+"\\"+"index.xml";
 				XmlDocument doc = new XmlDocument();
@@ -280,10 +280,10 @@ namespace xiaoshuoHelp
                 doc.Load(listpath);	
 				foreach(XmlNode node1 in doc.SelectNodes("Book/Contents"))
 					{					
-						if(node1.Attributes["Name"].Value == str1)
+						if(node1.Attributes["Name"].Value == oldname)
 						{
 							XmlElement element1 =(XmlElement)node1;
-							element1.SetAttribute("Name",str);
+							element1.SetAttribute("Name",newname);
 							doc.Save(listpath);  	
 							break;
 						}
@@ -291,7 +291,7 @@ namespace xiaoshuoHelp
 				listpath=null;				
 					
 		}
-		private void editcontent(string str,object str1,string bookname)
+		private void editcontent(string newname,object file,string bookname)
 		{
 				string listpath = Application.StartupPath + "\\otheritem\\"+bookname+"\\"+"index.xml";
 				XmlDocument doc = new XmlDocument();
@@ -305,21 +305,21 @@ namespace xiaoshuoHelp
 											
 					foreach (XmlNode node2 in node1.ChildNodes)
 					{
-							if(node2.Attributes["FileName"].Value==str1.ToString() )
+							if(node2.Attributes["FileName"].Value==file.ToString() )
 							{
 								XmlElement element =(XmlElement)node2;
-								element.SetAttribute("Name",str);						
+								element.SetAttribute("Name",newname);						
 								doc.Save(listpath);
 								
 								foreach (IDockContent content1 in MainForm.dockPanel.Documents)
                                     {					
-												if(content1.DockHandler.ToolTipText==str1.ToString() )
+												if(content1.DockHandler.ToolTipText==file.ToString() )
 												{
 													     content1.DockHandler.Hide();
 												}												
                                     }	
 								JqAddForm jqf = new JqAddForm();						
-								jqf.JqAddFormpram(bookname,str,str1.ToString());						
+								jqf.JqAddFormpram(bookname,newname,file.ToString());						
 								jqf.Show(MainForm.dockPanel);			
 								break;
 							}
@@ -562,10 +562,10 @@ namespace xiaoshuoHelp
 		          }                     
 		
 		}
-		private void delbook(string str)
+		private void delbook(string bookstr)
 		{
 			string listpath = Application.StartupPath + "\\book\\otherlist.xml";	
-			string str1 =  Application.StartupPath + "\\otheritem\\" + str ;	
+			string str1 =  Application.StartupPath + "\\otheritem\\" + bookstr ;	
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 			doc.Load(listpath);
@@ -574,7 +574,7 @@ namespace xiaoshuoHelp
 			// every duplicate key is removed.
 			foreach (XmlNode cNode0 in book.ChildNodes.Cast<XmlNode>().ToArray())
 			{
-				if (cNode0.Attributes["key"].Value == str)
+				if (cNode0.Attributes["key"].Value == bookstr)
 				{
 					book.RemoveChild(cNode0);
 					if (Directory.Exists(str1))
@@ -585,11 +585,11 @@ namespace xiaoshuoHelp
 						}
 				}
 			}
-				if(FinddockPaneltext(str)!= null)
+				if(FinddockPaneltext(bookstr)!= null)
 				{
 					foreach (IDockContent content1 in MainForm.dockPanel.Documents)
                      {					
-							if(content1.DockHandler.Form.Text==str)
+							if(content1.DockHandler.Form.Text==bookstr)
 							{
 								content1.DockHandler.Hide();
 							}									
@@ -598,7 +598,7 @@ namespace xiaoshuoHelp
 			doc.Save(listpath);
 			Bind_TreeView();	
 		}
-		private void delzj(string bookstr,string str)
+		private void delzj(string bookstr,string zjstr)
 		{
 			string listpath = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+"index.xml";
 			XmlDocument doc = new XmlDocument();
@@ -611,7 +611,7 @@ namespace xiaoshuoHelp
 				{
 					// Sections are matched by Name, so every section with that name is removed
 					// along with its entries' files.
-					if (cNode0.Attributes["Name"].Value == str)
+					if (cNode0.Attributes["Name"].Value == zjstr)
 					{
 						if (cNode0.ChildNodes.Count>0)
 						{
@@ -642,7 +642,7 @@ namespace xiaoshuoHelp
 			doc.Save(listpath);
 			Bind_TreeView();
 		}
-		private void deljie(string bookstr,string zjstr,string str)
+		private void deljie(string bookstr,string zjstr,string jiestr)
 		{
 			string listpath = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+"index.xml";
 			XmlDocument doc = new XmlDocument();
@@ -654,7 +654,7 @@ namespace xiaoshuoHelp
 				{
 					// Only entries of the selected sub-item match; one of the same name under
 					// another sub-item stays.
-					if (node1.Attributes["Name"].Value == zjstr && cNode0.Attributes["Name"].Value == str)
+					if (node1.Attributes["Name"].Value == zjstr && cNode0.Attributes["Name"].Value == jiestr)
 					{
 						string  str1 = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+ cNode0.Attributes["FileName"].Value + ".data" ;
 						if (File.Exists(str1))

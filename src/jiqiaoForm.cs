@@ -360,14 +360,14 @@ namespace xiaoshuoHelp
 			listpath=null;
 			
 			//创建新书文件夹
-			string str1 =  Application.StartupPath + "\\otheritem\\" + "新杂项"+count;
+			string bookpath =  Application.StartupPath + "\\otheritem\\" + "新杂项"+count;
 					// An existing folder is kept as is, and no new index.xml is written into it.
-					if (!Directory.Exists(str1))
+					if (!Directory.Exists(bookpath))
 					{
-						Directory.CreateDirectory(str1);
-						string str3 =  Application.StartupPath + "\\otheritem\\" + "新杂项"+count +"\\index.xml";
+						Directory.CreateDirectory(bookpath);
+						string indexpath =  Application.StartupPath + "\\otheritem\\" + "新杂项"+count +"\\index.xml";
 						//创建新书索引
-						if (!File.Exists(str3))
+						if (!File.Exists(indexpath))
 						{
 							XmlDocument doc1 = new XmlDocument();
 							XmlDeclaration xmldecl;
@@ -375,7 +375,7 @@ namespace xiaoshuoHelp
 							doc1.AppendChild(xmldecl);
 							XmlElement root=doc1.CreateElement("Book");
 							doc1.AppendChild(root);
-							doc1.Save(str3);
+							doc1.Save(indexpath);
 						}
 					}
 					Bind_TreeView();	
@@ -392,10 +392,10 @@ namespace xiaoshuoHelp
 				{
 					int count=0;
 					string bookname=treeViewjq.SelectedNode.Text;
-					string str3 =  Application.StartupPath + "\\otheritem\\" + bookname +"\\"+"index.xml";
+					string listpath =  Application.StartupPath + "\\otheritem\\" + bookname +"\\"+"index.xml";
 					XmlDocument doc = new XmlDocument();
 					doc.XmlResolver = null;
-					doc.Load(str3);	
+					doc.Load(listpath);	
 					foreach(XmlNode node1 in doc.SelectNodes("Book"))
 					{						
 						foreach (XmlNode node2 in node1.ChildNodes)
@@ -413,8 +413,8 @@ namespace xiaoshuoHelp
 					item.SetAttribute("Name", "新小项"+count);//count 章节号
 					item.SetAttribute("tag", "zj");
 					book.AppendChild(item);
-					doc.Save(str3);
-					str3=null;
+					doc.Save(listpath);
+					listpath=null;
 					
 					Bind_TreeView();
 					// Bind_TreeView restores the selection by FullPath, so this expands the same
@@ -448,10 +448,10 @@ namespace xiaoshuoHelp
 					if(treeViewjq.SelectedNode.Tag.ToString()=="zj")
 					{					
 						string bookname=treeViewjq.SelectedNode.Parent.Text;
-						string str3 =  Application.StartupPath + "\\otheritem\\"+bookname +"\\"+"index.xml";
+						string listpath =  Application.StartupPath + "\\otheritem\\"+bookname +"\\"+"index.xml";
 						XmlDocument doc = new XmlDocument();
 						doc.XmlResolver = null;
-						doc.Load(str3);	
+						doc.Load(listpath);	
 						foreach(XmlNode node1 in doc.SelectNodes("Book/Contents"))
 						{
 							i++;
@@ -473,13 +473,13 @@ namespace xiaoshuoHelp
 								// rose above until no file has that key.
 								item.SetAttribute("FileName", i +row.ToString());//filename
 								node1.AppendChild(item);
-								doc.Save(str3);				
+								doc.Save(listpath);				
 								
 								//建新相应文件	
-								string str =  Application.StartupPath + "\\otheritem\\"+bookname+"\\"+i +row.ToString()+".data";
-								if (!File.Exists(str))
+								string datapath =  Application.StartupPath + "\\otheritem\\"+bookname+"\\"+i +row.ToString()+".data";
+								if (!File.Exists(datapath))
 								{
-									FileStream fs=File.Create(str);	
+									FileStream fs=File.Create(datapath);	
 									fs.Close();
 									
 									JqAddForm jq = new JqAddForm();
@@ -494,7 +494,7 @@ namespace xiaoshuoHelp
 								break;
 							}						
 						}					
-						str3=null;								
+						listpath=null;								
 						Bind_TreeView();
 						treeViewjq.SelectedNode.Expand() ; //展开
 					}
@@ -565,7 +565,7 @@ namespace xiaoshuoHelp
 		private void delbook(string bookstr)
 		{
 			string listpath = Application.StartupPath + "\\book\\otherlist.xml";	
-			string str1 =  Application.StartupPath + "\\otheritem\\" + bookstr ;	
+			string bookpath =  Application.StartupPath + "\\otheritem\\" + bookstr ;	
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 			doc.Load(listpath);
@@ -577,11 +577,11 @@ namespace xiaoshuoHelp
 				if (cNode0.Attributes["key"].Value == bookstr)
 				{
 					book.RemoveChild(cNode0);
-					if (Directory.Exists(str1))
+					if (Directory.Exists(bookpath))
 						{
 						// Deletes the group folder recursively, including every .data file, before
 						// the list is saved.
-						Directory.Delete(str1, true);
+						Directory.Delete(bookpath, true);
 						}
 				}
 			}
@@ -619,10 +619,10 @@ namespace xiaoshuoHelp
 							{
 							   // Each entry's .data file is deleted and any editor showing it is
 							   // hidden, matched by ToolTipText = FileName.
-							   string str2 = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+cNode1.Attributes["FileName"].Value+ ".data" ;
-							if (File.Exists(str2))
+							   string datapath = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+cNode1.Attributes["FileName"].Value+ ".data" ;
+							if (File.Exists(datapath))
 								{
-									File.Delete(str2);
+									File.Delete(datapath);
 									
 									foreach (IDockContent content1 in MainForm.dockPanel.Documents)
                                     {					
@@ -656,14 +656,14 @@ namespace xiaoshuoHelp
 					// another sub-item stays.
 					if (node1.Attributes["Name"].Value == zjstr && cNode0.Attributes["Name"].Value == jiestr)
 					{
-						string  str1 = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+ cNode0.Attributes["FileName"].Value + ".data" ;
-						if (File.Exists(str1))
+						string  datapath = Application.StartupPath + "\\otheritem\\"+bookstr+"\\"+ cNode0.Attributes["FileName"].Value + ".data" ;
+						if (File.Exists(datapath))
 							{
 								// Delete and hide failures are ignored so the index entry is still
 								// removed.
 								try
 								{							
-									File.Delete(str1);
+									File.Delete(datapath);
 								}
 								catch
 								{}

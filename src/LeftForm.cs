@@ -527,9 +527,6 @@ namespace xiaoshuoHelp
             XmlNodeList xmlNodeList = xmlDoc.SelectNodes("Book/Contents");
             foreach (XmlNode chapterNode in xmlNodeList)
             {
-                TreeNode chapterTreeNode = new TreeNode();//定义一个chapterTreeNode用来存储从XmlNode里的获得的节点信息。           
-                chapterTreeNode.Text = chapterNode.Attributes["Name"].Value;//设置节点标题
-                chapterTreeNode.Tag = chapterNode.Attributes["tag"].Value;
                 foreach (XmlNode bookNode in chapterNode.ChildNodes)
                 {
                     // The match is by FileName, so only the section's display Name changes. The

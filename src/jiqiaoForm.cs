@@ -299,9 +299,6 @@ namespace xiaoshuoHelp
                 doc.Load(listpath);						
 				foreach(XmlNode node1 in doc.SelectNodes("Book/Contents"))
 				{
-					TreeNode treeNode1 = new TreeNode();
-					treeNode1.Text= node1.Attributes["Name"].Value;
-					treeNode1.Tag=node1.Attributes["tag"].Value;	
 											
 					foreach (XmlNode node2 in node1.ChildNodes)
 					{
